@@ -1,0 +1,20 @@
+namespace WindowsZoneLite
+{
+    using System;
+    using System.Windows.Forms;
+
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            // Form1's constructor stores itself in GameData.MainForm, which PlaySound relies on.
+            Application.Run (new Form1());
+        }
+    }
+}
