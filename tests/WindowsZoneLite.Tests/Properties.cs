@@ -1,0 +1,2 @@
+// GameData is static, and every job test shares one X display.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
