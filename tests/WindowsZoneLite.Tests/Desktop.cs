@@ -1,6 +1,7 @@
 namespace WindowsZoneLite
 {
     using System;
+    using System.Collections.Generic;
     using System.Diagnostics;
     using System.Drawing;
     using System.IO;
@@ -21,31 +22,67 @@ namespace WindowsZoneLite
         public static readonly Rectangle Screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
         public Process Program;
         StringBuilder output = new StringBuilder();
-        Process[] xlogos;
-        public SystemWindow[] Platforms;
+        List<Process> xlogos = new List<Process>();
+        public List<SystemWindow> Platforms = new List<SystemWindow>();
 
         /// <summary>
-        /// Opens an xlogo window at each place, then starts the program from folder.
+        /// Opens a movable xlogo window at each place.
         /// </summary>
-        public Desktop(string folder, params Rectangle[] places)
+        public Desktop(params Rectangle[] places)
         {
-            xlogos = places.Select(p => Process.Start("xlogo", string.Format("-bw 0 -geometry {0}x{1}+{2}+{3}", p.Width, p.Height, p.X, p.Y))).ToArray();
-            Platforms = places.Select(p => Shown(w => w.Title == "xlogo" && w.Rectangle.ToRectangle() == p, "the platform is shown")).ToArray();
+            foreach (Rectangle place in places)
+            {
+                Open(place, "");
+            }
+        }
+
+        /// <summary>
+        /// Opens an xlogo window that cannot be moved (override-redirect).
+        /// </summary>
+        public Desktop Wall(Rectangle place)
+        {
+            Open(place, "-xrm \"xlogo.overrideRedirect: true\" ");
+            return this;
+        }
+
+        void Open(Rectangle place, string options)
+        {
+            xlogos.Add(Process.Start("xlogo", string.Format("{0}-bw 0 -geometry {1}x{2}+{3}+{4}", options, place.Width, place.Height, place.X, place.Y)));
+            Platforms.Add(Shown(w => w.Rectangle.ToRectangle() == place, "the platform is shown"));
+        }
+
+        /// <summary>
+        /// Starts the program from folder, the test's own output folder unless named.
+        /// </summary>
+        public Desktop Run(string folder = null)
+        {
             Program = new Process();
-            Program.StartInfo = new ProcessStartInfo("mono", "WindowsZoneLite.exe") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+            Program.StartInfo = new ProcessStartInfo("mono", "WindowsZoneLite.exe") { WorkingDirectory = folder ?? Folder, UseShellExecute = false, RedirectStandardOutput = true };
             Program.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
             Program.Start();
             Program.BeginOutputReadLine();
             Shown(w => w.Title == "WindowsZoneLite", "the character is shown");
-        }
-
-        public Desktop(params Rectangle[] places) : this(Folder, places)
-        {
+            return this;
         }
 
         public string Output
         {
             get { lock (output) return output.ToString(); }
+        }
+
+        public void Printed(string line)
+        {
+            WaitFor(() => Output.Contains(line + Environment.NewLine), "the program prints " + line);
+        }
+
+        /// <summary>
+        /// Waits until the character has not moved for a fifth of a second.
+        /// </summary>
+        public void WaitStill()
+        {
+            Rectangle last = Rectangle.Empty;
+            int still = 0;
+            WaitFor(() => (still = Character == last ? still + 1 : 0) == 10 || (last = Character) == Rectangle.Empty, "the character stands still");
         }
 
         /// <summary>
@@ -93,7 +130,7 @@ namespace WindowsZoneLite
         public void Dispose()
         {
             Xdotool("keyup Left Right Up Down space mouseup 1");
-            foreach (Process process in xlogos.Concat(new[] { Program }).Where(p => !p.HasExited))
+            foreach (Process process in xlogos.Concat(new[] { Program }).Where(p => p != null && !p.HasExited))
             {
                 process.Kill();
                 process.WaitForExit();
