@@ -4,11 +4,9 @@ namespace WindowsZoneLite
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Drawing;
-    using System.IO;
     using System.Linq;
     using System.Text;
     using System.Threading;
-    using System.Windows.Forms;
     using ManagedWinapi.Windows;
     using Xunit;
 
@@ -82,7 +80,13 @@ namespace WindowsZoneLite
         {
             Rectangle last = Rectangle.Empty;
             int still = 0;
-            WaitFor(() => (still = Character == last ? still + 1 : 0) == 10 || (last = Character) == Rectangle.Empty, "the character stands still");
+            WaitFor(() =>
+            {
+                Rectangle now = Character;
+                still = now == last ? still + 1 : 0;
+                last = now;
+                return still == 10;
+            }, "the character stands still");
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ namespace WindowsZoneLite
 {
     using System.Drawing;
     using System.IO;
+    using System.Linq;
     using Xunit;
 
     /// <summary>
@@ -13,12 +14,22 @@ namespace WindowsZoneLite
         static readonly int centre = screen.Width / 2;
         static readonly Rectangle floor = new Rectangle(0, 600, screen.Width, 100);
 
+        /// <summary>
+        /// Runs the program with a window under the start point and waits until the character
+        /// stands on it.
+        /// </summary>
+        static Desktop StandOnAWindow(params Rectangle[] others)
+        {
+            Desktop desktop = new Desktop(new[] { new Rectangle(centre - 100, 500, 200, 100) }.Concat(others).ToArray()).Run();
+            Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
+            return desktop;
+        }
+
         [Fact]
         public void StartFallsFromTheTopCentreOntoAWindow()
         {
-            using (Desktop desktop = new Desktop(new Rectangle(centre - 100, 500, 200, 100)).Run())
+            using (Desktop desktop = StandOnAWindow())
             {
-                Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
                 Assert.Equal(centre, desktop.Character.Left + desktop.Character.Width / 2);
             }
         }
@@ -79,9 +90,8 @@ namespace WindowsZoneLite
         [Fact]
         public void AMovingWindowCarriesTheCharacterAndAClosedOneDropsIt()
         {
-            using (Desktop desktop = new Desktop(new Rectangle(centre - 100, 500, 200, 100), new Rectangle(0, 800, screen.Width, 100)).Run())
+            using (Desktop desktop = StandOnAWindow(new Rectangle(0, 800, screen.Width, 100)))
             {
-                Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
                 int left = desktop.Character.Left;
                 Desktop.Xdotool(string.Format("windowmove {0} {1} 400", desktop.Platforms[0].HWnd, centre));
                 Desktop.WaitFor(() => desktop.Character.Bottom == 400 && desktop.Character.Left == left + 100, "the window carries the character");
@@ -93,9 +103,8 @@ namespace WindowsZoneLite
         [Fact]
         public void DraggingPicksUpAndThrows()
         {
-            using (Desktop desktop = new Desktop(new Rectangle(centre - 100, 500, 200, 100)).Run())
+            using (Desktop desktop = StandOnAWindow())
             {
-                Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
                 Point grip = desktop.Character.Center();
                 Desktop.Xdotool(string.Format("mousemove {0} {1} mousedown 1 mousemove_relative -- 0 -200", grip.X, grip.Y));
                 Desktop.WaitFor(() => desktop.Character.Center() == new Point(grip.X, grip.Y - 200), "the character follows the cursor");
@@ -117,9 +126,8 @@ namespace WindowsZoneLite
         [Fact]
         public void QuitFromTheCharactersMenuEndsTheProgram()
         {
-            using (Desktop desktop = new Desktop(new Rectangle(centre - 100, 500, 200, 100)).Run())
+            using (Desktop desktop = StandOnAWindow())
             {
-                Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
                 Point grip = desktop.Character.Center();
                 Desktop.Xdotool(string.Format("mousemove {0} {1} click 3", grip.X, grip.Y));
                 Rectangle menu = Desktop.Shown(w => w.Rectangle.Left == grip.X && w.Rectangle.Top == grip.Y, "the menu opens").Rectangle.ToRectangle();

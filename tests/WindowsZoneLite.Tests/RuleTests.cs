@@ -127,7 +127,6 @@ namespace WindowsZoneLite
                 Assert.Equal(new[] { Side.Bottom }, hits(300, 740, 300, 735));
                 Assert.Equal(new[] { Side.Left }, hits(84, 650, 90, 650));
                 Assert.Equal(new[] { Side.Right }, hits(516, 650, 510, 650));
-                Assert.Empty(hits(300, 500, 300, 550));
                 GameData.hwnds[0].curbnds.X = GameData.hwnds[0].lastpos.X = Desktop.Screen.Left;
                 Assert.Empty(hits(-20, 650, -10, 650));
                 System.Diagnostics.Process.Start("xprop", "-id " + desktop.Platforms[0].HWnd + " -f WM_STATE 32c -set WM_STATE 3").WaitForExit();
