@@ -52,7 +52,7 @@ namespace WindowsZoneLite
         /// <summary>
         /// Starts the program from folder, the test's own output folder unless named.
         /// </summary>
-        public Desktop Run(string folder = null)
+        public void Run(string folder = null)
         {
             Program = new Process();
             Program.StartInfo = new ProcessStartInfo("mono", "WindowsZoneLite.exe") { WorkingDirectory = folder ?? Folder, UseShellExecute = false, RedirectStandardOutput = true };
@@ -60,7 +60,6 @@ namespace WindowsZoneLite
             Program.Start();
             Program.BeginOutputReadLine();
             Shown(w => w.Title == "WindowsZoneLite", "the character is shown");
-            return this;
         }
 
         public string Output

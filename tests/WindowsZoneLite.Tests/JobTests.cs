@@ -2,7 +2,6 @@ namespace WindowsZoneLite
 {
     using System.Drawing;
     using System.IO;
-    using System.Linq;
     using Xunit;
 
     /// <summary>
@@ -14,22 +13,24 @@ namespace WindowsZoneLite
         static readonly int centre = screen.Width / 2;
         static readonly Rectangle floor = new Rectangle(0, 600, screen.Width, 100);
 
+        static readonly Rectangle underStart = new Rectangle(centre - 100, 500, 200, 100);
+
         /// <summary>
-        /// Runs the program with a window under the start point and waits until the character
-        /// stands on it.
+        /// Runs the program and waits until the character stands on the window under the start
+        /// point.
         /// </summary>
-        static Desktop StandOnAWindow(params Rectangle[] others)
+        static void StandOnAWindow(Desktop desktop)
         {
-            Desktop desktop = new Desktop(new[] { new Rectangle(centre - 100, 500, 200, 100) }.Concat(others).ToArray()).Run();
-            Desktop.WaitFor(() => desktop.Character.Bottom == 500, "the character stands on the window");
-            return desktop;
+            desktop.Run();
+            Desktop.WaitFor(() => desktop.Character.Bottom == underStart.Top, "the character stands on the window");
         }
 
         [Fact]
         public void StartFallsFromTheTopCentreOntoAWindow()
         {
-            using (Desktop desktop = StandOnAWindow())
+            using (Desktop desktop = new Desktop(underStart))
             {
+                StandOnAWindow(desktop);
                 Assert.Equal(centre, desktop.Character.Left + desktop.Character.Width / 2);
             }
         }
@@ -37,8 +38,9 @@ namespace WindowsZoneLite
         [Fact]
         public void LandsOnATopAndStopsAtASideAndTheScreenEdge()
         {
-            using (Desktop desktop = new Desktop(floor).Wall(new Rectangle(centre + 100, 500, 50, 100)).Run())
+            using (Desktop desktop = new Desktop(floor).Wall(new Rectangle(centre + 100, 500, 50, 100)))
             {
+                desktop.Run();
                 Desktop.WaitFor(() => desktop.Character.Bottom == floor.Top, "the character lands on the floor");
                 Desktop.Xdotool("keydown Right");
                 Desktop.WaitFor(() => desktop.Character.Right == centre + 100, "the character stops at the wall");
@@ -50,8 +52,9 @@ namespace WindowsZoneLite
         [Fact]
         public void KeysRunJumpRollAndSpindash()
         {
-            using (Desktop desktop = new Desktop(floor).Run())
+            using (Desktop desktop = new Desktop(floor))
             {
+                desktop.Run();
                 Desktop.WaitFor(() => desktop.Character.Bottom == floor.Top, "the character lands on the floor");
                 int start = desktop.Character.Left;
                 Desktop.Xdotool("keydown Right");
@@ -79,8 +82,9 @@ namespace WindowsZoneLite
         public void RunningIntoAWindowPushesIt()
         {
             Rectangle box = new Rectangle(centre + 100, 520, 80, 80);
-            using (Desktop desktop = new Desktop(floor, box).Run())
+            using (Desktop desktop = new Desktop(floor, box))
             {
+                desktop.Run();
                 Desktop.WaitFor(() => desktop.Character.Bottom == floor.Top, "the character lands on the floor");
                 Desktop.Xdotool("keydown Right");
                 Desktop.WaitFor(() => desktop.Platforms[1].Rectangle.Left > box.Left + 10, "the window is pushed right");
@@ -90,8 +94,9 @@ namespace WindowsZoneLite
         [Fact]
         public void AMovingWindowCarriesTheCharacterAndAClosedOneDropsIt()
         {
-            using (Desktop desktop = StandOnAWindow(new Rectangle(0, 800, screen.Width, 100)))
+            using (Desktop desktop = new Desktop(underStart, new Rectangle(0, 800, screen.Width, 100)))
             {
+                StandOnAWindow(desktop);
                 int left = desktop.Character.Left;
                 Desktop.Xdotool(string.Format("windowmove {0} {1} 400", desktop.Platforms[0].HWnd, centre));
                 Desktop.WaitFor(() => desktop.Character.Bottom == 400 && desktop.Character.Left == left + 100, "the window carries the character");
@@ -103,8 +108,9 @@ namespace WindowsZoneLite
         [Fact]
         public void DraggingPicksUpAndThrows()
         {
-            using (Desktop desktop = StandOnAWindow())
+            using (Desktop desktop = new Desktop(underStart))
             {
+                StandOnAWindow(desktop);
                 Point grip = desktop.Character.Center();
                 Desktop.Xdotool(string.Format("mousemove {0} {1} mousedown 1 mousemove_relative -- 0 -200", grip.X, grip.Y));
                 Desktop.WaitFor(() => desktop.Character.Center() == new Point(grip.X, grip.Y - 200), "the character follows the cursor");
@@ -116,8 +122,9 @@ namespace WindowsZoneLite
         [Fact]
         public void FallingOffTheScreenDiesAndRespawns()
         {
-            using (Desktop desktop = new Desktop().Run())
+            using (Desktop desktop = new Desktop())
             {
+                desktop.Run();
                 desktop.Printed("sound: die.wav");
                 Desktop.WaitFor(() => desktop.Character.Bottom <= screen.Top + 100, "the character is back at its start point");
             }
@@ -126,8 +133,9 @@ namespace WindowsZoneLite
         [Fact]
         public void QuitFromTheCharactersMenuEndsTheProgram()
         {
-            using (Desktop desktop = StandOnAWindow())
+            using (Desktop desktop = new Desktop(underStart))
             {
+                StandOnAWindow(desktop);
                 Point grip = desktop.Character.Center();
                 Desktop.Xdotool(string.Format("mousemove {0} {1} click 3", grip.X, grip.Y));
                 Rectangle menu = Desktop.Shown(w => w.Rectangle.Left == grip.X && w.Rectangle.Top == grip.Y, "the menu opens").Rectangle.ToRectangle();
@@ -148,8 +156,9 @@ namespace WindowsZoneLite
             }
             File.Copy(Path.Combine(Desktop.Folder, "art", "blank.png"), Path.Combine(folder, "art", "blank.png"), true);
             File.WriteAllText(Path.Combine(folder, "sonic.ini"), "PlayerDLL=WindowsZoneLite.Tests.dll\nPlayerClass=WindowsZoneLite.PlugInPlayer\n" + File.ReadAllText(Path.Combine(Desktop.Folder, "sonic.ini")));
-            using (Desktop desktop = new Desktop().Run(folder))
+            using (Desktop desktop = new Desktop())
             {
+                desktop.Run(folder);
                 desktop.Printed("player: PlugInPlayer");
             }
         }
