@@ -67,6 +67,7 @@ namespace ManagedWinapi.Windows
         // call's own result says so.
         static XErrorHandler ignoreerrors = (d, e) => 0;
         static IntPtr setignoreerrors = XSetErrorHandler(ignoreerrors);
+        static IntPtr wmstate = XInternAtom(display, "WM_STATE", false);
 
         IntPtr id;
         IntPtr hwnd;
@@ -214,7 +215,7 @@ namespace ManagedWinapi.Windows
             {
                 IntPtr type, count, after, data;
                 int format;
-                XGetWindowProperty(display, id, XInternAtom(display, "WM_STATE", false), IntPtr.Zero, (IntPtr)1, false, IntPtr.Zero,
+                XGetWindowProperty(display, id, wmstate, IntPtr.Zero, (IntPtr)1, false, IntPtr.Zero,
                     out type, out format, out count, out after, out data);
                 bool iconic = data != IntPtr.Zero && count != IntPtr.Zero && Marshal.ReadInt32(data) == 3;
                 if (data != IntPtr.Zero)
