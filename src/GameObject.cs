@@ -72,8 +72,9 @@ namespace WindowsZoneLite
         public int Height { get { return this.Bounds.Height; } }
         public virtual int Left { 
             get { return this.Bounds.Left; } 
+            // Sets xpos so that Bounds.Left equals the value, mirrored as Bounds is when facing left.
             set { 
-                xpos = value - (this.CurrentFrame.Bounds.X - this.CurrentFrame.Offset.X);
+                xpos = value - (facingright ? this.CurrentFrame.Bounds.X - this.CurrentFrame.Offset.X : this.CurrentFrame.Offset.X - this.CurrentFrame.Bounds.Right);
             } 
         }
         public int Right { get { return this.Bounds.Right; } set { this.Left = value - this.Width; } }

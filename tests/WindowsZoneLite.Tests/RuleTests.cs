@@ -94,7 +94,7 @@ namespace WindowsZoneLite
         }
 
         [Fact]
-        public void BoundsAndImageBoundsMirrorFacingLeft()
+        public void BoundsImageBoundsAndLeftMirrorFacingLeft()
         {
             Animation.Frame frame = new Animation.Frame(new Bitmap(40, 20), 1, new Point(5, 20), Rectangle.FromLTRB(2, 0, 12, 20));
             Pad pad = new Pad() { animationset = new Collection<Animation>() { new Animation(new[] { frame }, Animation.EndType.DoNothing, 0) } };
@@ -105,6 +105,8 @@ namespace WindowsZoneLite
             pad.facingright = false;
             Assert.Equal(Rectangle.FromLTRB(93, 30, 103, 50), pad.Bounds);
             Assert.Equal(new Rectangle(65, 30, 40, 20), pad.ImageBounds);
+            pad.Left = 200;
+            Assert.Equal(200, pad.Bounds.Left);
         }
 
         [Fact]
