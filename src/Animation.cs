@@ -63,41 +63,47 @@ namespace WindowsZoneLite
             IniFile Anim = IniFile.FromFile(file);
             string oldpath = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Path.GetDirectoryName(Path.Combine(Environment.CurrentDirectory, file));
-            animset = new Collection<Animation>();
-            foreach (string animname in Anim.GetValueOrDefault("anims", "").Split(','))
+            try
             {
-                Collection<Frame> tempframe = new Collection<Frame>();
-                foreach (string framename in Anim.GetGroup (animname).GetValueOrDefault("frames", "").Split(','))
+                animset = new Collection<Animation>();
+                foreach (string animname in Anim.GetValueOrDefault("anims", "").Split(','))
                 {
-                    string strpoint = Anim.GetGroup(framename).GetValueOrDefault("point", "0,0");
-                    // bounds is left,top,right,bottom, so "-10,-20,10,0" becomes a 20x20 rectangle
-                    // at (-10,-20).
-                    string strbounds = Anim.GetGroup(framename).GetValueOrDefault("bounds", "0,0,0,0");
-                    // A frame without an image gets a 1x1 bitmap, so its time, point and bounds
-                    // still apply.
-                    if (string.IsNullOrEmpty(Anim.GetGroup(framename).GetValueOrDefault("image", "")))
+                    Collection<Frame> tempframe = new Collection<Frame>();
+                    foreach (string framename in Anim.GetGroup (animname).GetValueOrDefault("frames", "").Split(','))
                     {
-                        tempframe.Add(new Frame(
-                            new Bitmap (1, 1),
-                            Int32.Parse (Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
-                            new Point (Int32.Parse (strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
-                            Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
+                        string strpoint = Anim.GetGroup(framename).GetValueOrDefault("point", "0,0");
+                        // bounds is left,top,right,bottom, so "-10,-20,10,0" becomes a 20x20 rectangle
+                        // at (-10,-20).
+                        string strbounds = Anim.GetGroup(framename).GetValueOrDefault("bounds", "0,0,0,0");
+                        // A frame without an image gets a 1x1 bitmap, so its time, point and bounds
+                        // still apply.
+                        if (string.IsNullOrEmpty(Anim.GetGroup(framename).GetValueOrDefault("image", "")))
+                        {
+                            tempframe.Add(new Frame(
+                                new Bitmap (1, 1),
+                                Int32.Parse (Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
+                                new Point (Int32.Parse (strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
+                                Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
+                        }
+                        else
+                        {
+                            tempframe.Add(new Frame(
+                                (Bitmap)Bitmap.FromFile(Anim.GetGroup(framename).GetValueOrDefault("image", "")),
+                                Int32.Parse(Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
+                                new Point(Int32.Parse(strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
+                                Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
+                        }
                     }
-                    else
-                    {
-                        tempframe.Add(new Frame(
-                            (Bitmap)Bitmap.FromFile(Anim.GetGroup(framename).GetValueOrDefault("image", "")),
-                            Int32.Parse(Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
-                            new Point(Int32.Parse(strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
-                            Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
-                    }
+                    animset.Add(new Animation(
+                        tempframe,
+                        (EndType)Enum.Parse (typeof (EndType), Anim.GetGroup(animname).GetValueOrDefault("endtype", "DoNothing")),
+                        int.Parse (Anim.GetGroup (animname).GetValueOrDefault ("loopstart", "0"))));
                 }
-                animset.Add(new Animation(
-                    tempframe,
-                    (EndType)Enum.Parse (typeof (EndType), Anim.GetGroup(animname).GetValueOrDefault("endtype", "DoNothing")),
-                    int.Parse (Anim.GetGroup (animname).GetValueOrDefault ("loopstart", "0"))));
             }
-            Environment.CurrentDirectory = oldpath;
+            finally
+            {
+                Environment.CurrentDirectory = oldpath;
+            }
             return animset;
         }
         /// <summary>
