@@ -24,9 +24,9 @@ namespace WindowsZoneLite
         /// <summary>
         /// The collection is used as given, so later changes to it show in this animation.
         /// </summary>
-        public Animation(Collection<Frame> frame, EndType endtype, int loopst)
+        public Animation(Collection<Frame> frames, EndType endtype, int loopst)
         {
-            this.Frames = frame;
+            this.Frames = frames;
             OnReachEnd = endtype;
             loopstart = loopst;
         }
@@ -59,45 +59,44 @@ namespace WindowsZoneLite
         /// </summary>
         public static Collection<Animation> FromINI(string file)
         {
-            Collection<Animation> animset = null;
-            IniFile Anim = IniFile.FromFile(file);
+            Collection<Animation> animset = new Collection<Animation>();
+            IniFile ini = IniFile.FromFile(file);
             string oldpath = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Path.GetDirectoryName(Path.Combine(Environment.CurrentDirectory, file));
             try
             {
-                animset = new Collection<Animation>();
-                foreach (string animname in Anim.GetValueOrDefault("anims", "").Split(','))
+                foreach (string animname in ini.GetValueOrDefault("anims", "").Split(','))
                 {
                     Collection<Frame> tempframe = new Collection<Frame>();
-                    foreach (string framename in Anim.GetGroup (animname).GetValueOrDefault("frames", "").Split(','))
+                    foreach (string framename in ini.GetGroup (animname).GetValueOrDefault("frames", "").Split(','))
                     {
-                        string strpoint = Anim.GetGroup(framename).GetValueOrDefault("point", "0,0");
+                        string strpoint = ini.GetGroup(framename).GetValueOrDefault("point", "0,0");
                         // bounds is left,top,right,bottom, so "-10,-20,10,0" becomes a 20x20 rectangle
                         // at (-10,-20).
-                        string strbounds = Anim.GetGroup(framename).GetValueOrDefault("bounds", "0,0,0,0");
+                        string strbounds = ini.GetGroup(framename).GetValueOrDefault("bounds", "0,0,0,0");
                         // A frame without an image gets a 1x1 bitmap, so its time, point and bounds
                         // still apply.
-                        if (string.IsNullOrEmpty(Anim.GetGroup(framename).GetValueOrDefault("image", "")))
+                        if (string.IsNullOrEmpty(ini.GetGroup(framename).GetValueOrDefault("image", "")))
                         {
                             tempframe.Add(new Frame(
                                 new Bitmap (1, 1),
-                                Int32.Parse (Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
+                                Int32.Parse (ini.GetGroup(framename).GetValueOrDefault("time", "1")),
                                 new Point (Int32.Parse (strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
                                 Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
                         }
                         else
                         {
                             tempframe.Add(new Frame(
-                                (Bitmap)Bitmap.FromFile(Anim.GetGroup(framename).GetValueOrDefault("image", "")),
-                                Int32.Parse(Anim.GetGroup(framename).GetValueOrDefault("time", "1")),
+                                (Bitmap)Bitmap.FromFile(ini.GetGroup(framename).GetValueOrDefault("image", "")),
+                                Int32.Parse(ini.GetGroup(framename).GetValueOrDefault("time", "1")),
                                 new Point(Int32.Parse(strpoint.Split(',')[0]), Int32.Parse(strpoint.Split(',')[1])),
                                 Rectangle.FromLTRB(Int32.Parse(strbounds.Split(',')[0]), Int32.Parse(strbounds.Split(',')[1]), Int32.Parse(strbounds.Split(',')[2]), Int32.Parse(strbounds.Split(',')[3]))));
                         }
                     }
                     animset.Add(new Animation(
                         tempframe,
-                        (EndType)Enum.Parse (typeof (EndType), Anim.GetGroup(animname).GetValueOrDefault("endtype", "DoNothing")),
-                        int.Parse (Anim.GetGroup (animname).GetValueOrDefault ("loopstart", "0"))));
+                        (EndType)Enum.Parse (typeof (EndType), ini.GetGroup(animname).GetValueOrDefault("endtype", "DoNothing")),
+                        int.Parse (ini.GetGroup (animname).GetValueOrDefault ("loopstart", "0"))));
                 }
             }
             finally

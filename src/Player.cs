@@ -54,48 +54,46 @@ namespace WindowsZoneLite
         /// </summary>
         public static Player FromINI(string file)
         {
-            Player newgamepobject=null;
-            newgamepobject = new Player();
-            Rat234.IniFile garbage = IniFile.FromFile(file);
+            Player newplayer = new Player();
+            IniFile ini = IniFile.FromFile(file);
             string oldcurdir = Environment.CurrentDirectory;
             // Relative library paths in the settings file are resolved against the settings file's
             // folder, so the current directory is switched to it just for the load.
             Environment.CurrentDirectory = Path.GetDirectoryName(Path.Combine(Environment.CurrentDirectory, file));
-            if (garbage.ValueExists("PlayerDLL"))
+            if (ini.ValueExists("PlayerDLL"))
             {
-                Assembly playerdll = Assembly.LoadFrom(garbage.GetValue("PlayerDLL").Value);
-                Type player = playerdll.GetType(garbage.GetValue("PlayerClass").Value, false, true);
+                Assembly playerdll = Assembly.LoadFrom(ini.GetValue("PlayerDLL").Value);
+                Type playerclass = playerdll.GetType(ini.GetValue("PlayerClass").Value, false, true);
                 // The directory is restored before the plug-in's FromINI runs, so a relative file
                 // path passed on still resolves from the caller's folder.
                 Environment.CurrentDirectory = oldcurdir;
                 // Only public, non-abstract subclasses of Player are used; anything else falls
                 // through to the settings-driven player built below.
-                if (player != null && (player.IsPublic && (player.Attributes & TypeAttributes.Abstract) != TypeAttributes.Abstract) && player.IsSubclassOf(typeof(Player)))
+                if (playerclass != null && (playerclass.IsPublic && (playerclass.Attributes & TypeAttributes.Abstract) != TypeAttributes.Abstract) && playerclass.IsSubclassOf(typeof(Player)))
                 {
-                    string[] o = new string[1] { file };
                     // The lookup is case-insensitive and declared-only, so the plug-in class must
                     // declare its own public static FromINI(string).
-                    return (Player)player.InvokeMember("FromINI",
+                    return (Player)playerclass.InvokeMember("FromINI",
                                 BindingFlags.IgnoreCase | BindingFlags.DeclaredOnly |
-                                BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, o);
+                                BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, new object[] { file });
                 }
             }
             Environment.CurrentDirectory = oldcurdir;
-            newgamepobject.animationset = Animation.FromINI(file);
+            newplayer.animationset = Animation.FromINI(file);
             // Parsing uses the invariant culture so "0.5" reads the same on every locale; a
             // malformed value throws here.
-            newgamepobject.gravity = Decimal.Parse(garbage.GetValueOrDefault("gravity", "0"), CultureInfo.InvariantCulture);
-            newgamepobject.jumpspeed = Decimal.Parse(garbage.GetValueOrDefault("jumpspeed", "0"), CultureInfo.InvariantCulture);
-            newgamepobject.topspeed = Decimal.Parse(garbage.GetValueOrDefault("topspeed", "0"), CultureInfo.InvariantCulture);
-            newgamepobject.acceleration = Decimal.Parse(garbage.GetValueOrDefault("acceleration", "0"), CultureInfo.InvariantCulture);
-            newgamepobject.deceleration = Decimal.Parse(garbage.GetValueOrDefault("deceleration", "0"), CultureInfo.InvariantCulture);
-            newgamepobject.brakes = Decimal.Parse(garbage.GetValueOrDefault("brakes", "0"), CultureInfo.InvariantCulture);
+            newplayer.gravity = Decimal.Parse(ini.GetValueOrDefault("gravity", "0"), CultureInfo.InvariantCulture);
+            newplayer.jumpspeed = Decimal.Parse(ini.GetValueOrDefault("jumpspeed", "0"), CultureInfo.InvariantCulture);
+            newplayer.topspeed = Decimal.Parse(ini.GetValueOrDefault("topspeed", "0"), CultureInfo.InvariantCulture);
+            newplayer.acceleration = Decimal.Parse(ini.GetValueOrDefault("acceleration", "0"), CultureInfo.InvariantCulture);
+            newplayer.deceleration = Decimal.Parse(ini.GetValueOrDefault("deceleration", "0"), CultureInfo.InvariantCulture);
+            newplayer.brakes = Decimal.Parse(ini.GetValueOrDefault("brakes", "0"), CultureInfo.InvariantCulture);
             // Starts in the Pickup animation.
-            newgamepobject.animnum = 6;
+            newplayer.animnum = 6;
             // lastpos seeds the drag speed and pushing logic, so it must match the starting
             // bounds.
-            newgamepobject.lastpos = newgamepobject.Bounds;
-            return newgamepobject;
+            newplayer.lastpos = newplayer.Bounds;
+            return newplayer;
         }
 
         public Controller mycontroller=new Controller();
