@@ -50,7 +50,7 @@ namespace WindowsZoneLite
             // Start centred across all monitors, 10 pixels above the top edge. For example, Left
             // -1920 and Width 3840 give X = 0.
             GameData.p1.X = (decimal)(GameData.screenbounds.Width) / 2 + GameData.screenbounds.Left;
-            GameData.p1.Y = (decimal)GameData.screenbounds.Y - 10;
+            GameData.p1.Y = GameData.screenbounds.Y - 10;
             GameData.playerrestart = Point.Round(GameData.p1.Position);
             timer1.Start();
         }

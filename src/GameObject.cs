@@ -101,7 +101,7 @@ namespace WindowsZoneLite
             get
             {
                 return new Rectangle(
-                    Convert.ToInt32(X) - Convert.ToInt32(facingright ? CurrentFrame.Offset.X : CurrentFrame.Image(facingright).Width - CurrentFrame.Offset.X),
+                    Convert.ToInt32(X) - (facingright ? CurrentFrame.Offset.X : CurrentFrame.Image(facingright).Width - CurrentFrame.Offset.X),
                     Convert.ToInt32(Y) - CurrentFrame.Offset.Y,
                     CurrentFrame.Image (facingright).Width,
                     CurrentFrame.Image(facingright).Height);
@@ -239,8 +239,7 @@ namespace WindowsZoneLite
         /// </summary>
         public List<CollisionInfo> CheckCollision()
         {
-            List<CollisionInfo> collision = null;
-            collision = new List<CollisionInfo>();
+            List<CollisionInfo> collision = new List<CollisionInfo>();
             foreach (Window wind in GameData.hwnds)
             {
                 if (!(wind.WindowObj.WindowState == FormWindowState.Minimized) && wind.WindowObj.Visible)

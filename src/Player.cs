@@ -134,8 +134,7 @@ namespace WindowsZoneLite
                 // knocked back.
                 if (animnum != 12)
                 {
-                    int sgn1 = Math.Sign(xspeed);
-                    switch (sgn1)
+                    switch (Math.Sign(xspeed))
                     {
                         case 1:
                             facingright = true;
@@ -145,25 +144,23 @@ namespace WindowsZoneLite
                             break;
                     }
                 }
-                this.X += (Decimal)xspeed;
-                this.Y += (Decimal)yspeed;
-                bool lground;
-                bool lrebound;
+                this.X += xspeed;
+                this.Y += yspeed;
                 if (!dying)
                 {
-                    lground = false;
-                    lrebound = false;
+                    bool lground = false;
+                    bool lrebound = false;
                     // The screen edge acts like a wall; lrebound later selects the push animation
                     // when standing.
                     if (Right >= GameData.screenbounds.Right && xspeed > 0)
                     {
-                        Right = (int)GameData.screenbounds.Right;
+                        Right = GameData.screenbounds.Right;
                         xspeed = 0;
                         lrebound = true;
                     }
                     else if (Left <= GameData.screenbounds.Left && xspeed < 0)
                     {
-                        Left = (int)GameData.screenbounds.Left;
+                        Left = GameData.screenbounds.Left;
                         xspeed = 0;
                         lrebound = true;
                     }
@@ -178,8 +175,7 @@ namespace WindowsZoneLite
                             {
                                 if (Math.Abs(xspeed) > Math.Abs(yspeed))
                                 {
-                                    int sgn1 = Math.Sign(xspeed);
-                                    switch (sgn1)
+                                    switch (Math.Sign(xspeed))
                                     {
                                         case -1:
                                             objt.CollisionSide = Side.Right;
@@ -191,8 +187,7 @@ namespace WindowsZoneLite
                                 }
                                 else
                                 {
-                                    int sgn1 = Math.Sign(yspeed);
-                                    switch (sgn1)
+                                    switch (Math.Sign(yspeed))
                                     {
                                         case -1:
                                             objt.CollisionSide = Side.Bottom;
@@ -537,11 +532,9 @@ namespace WindowsZoneLite
                 }
                 else
                 {
-                    UInt32 garbage;
                     // The charge decays by about 1/32 of itself per tick, truncated. For example,
                     // 8 gives 8/0.125 = 64, then 64>>8 = 0, so small charges do not decay.
-                    garbage = (UInt32)(spindashcount / 0.125m) >> 8;
-                    this.spindashcount -= garbage;
+                    this.spindashcount -= (UInt32)(spindashcount / 0.125m) >> 8;
                 }
             }
         }
@@ -592,11 +585,9 @@ namespace WindowsZoneLite
                 }
                 if (yspeed < 0 && yspeed > jumpspeed * -0.6153846153846153846153846154m)//shake
                 {
-                    int garbage;
                     // Near the top of a jump, xspeed loses xspeed*8/256 (about 1/32), truncated
                     // toward zero. Speeds under 4 are unaffected.
-                    garbage = (int)(xspeed / 0.125m) / 256;
-                    xspeed -= garbage;
+                    xspeed -= (int)(xspeed / 0.125m) / 256;
                 }
             }
             yspeed += gravity;
@@ -760,8 +751,7 @@ namespace WindowsZoneLite
             /// </summary>
             public override string ToString()
             {
-                string output = null;
-                output = "";
+                string output = "";
                 if (Up)
                 {
                     output += "U";

@@ -52,7 +52,7 @@ namespace WindowsZoneLite
             set
             {
                 curbnds.Location = Point.Round(value);
-                WindowObj.Location = (Point)curbnds.Location;
+                WindowObj.Location = curbnds.Location;
             }
         }
         public override decimal X
@@ -114,9 +114,8 @@ namespace WindowsZoneLite
         /// </summary>
         public override bool Equals(object obj)
         {
-            Window joe;
-            joe = obj as Window;
-            return joe != null && WindowObj.HWnd == joe.WindowObj.HWnd;
+            Window other = obj as Window;
+            return other != null && WindowObj.HWnd == other.WindowObj.HWnd;
         }
     }
 }
