@@ -89,7 +89,7 @@ namespace WindowsZoneLite
             newplayer.deceleration = Decimal.Parse(ini.GetValueOrDefault("deceleration", "0"), CultureInfo.InvariantCulture);
             newplayer.brakes = Decimal.Parse(ini.GetValueOrDefault("brakes", "0"), CultureInfo.InvariantCulture);
             // Starts in the Pickup animation.
-            newplayer.animnum = 6;
+            newplayer.animnum = (int)Animations.Pickup;
             // lastpos seeds the drag speed and pushing logic, so it must match the starting
             // bounds.
             newplayer.lastpos = newplayer.Bounds;
@@ -132,7 +132,7 @@ namespace WindowsZoneLite
                 }
                 // While hurt, the facing direction is kept so the character does not flip as it is
                 // knocked back.
-                if (animnum != 12)
+                if (animnum != (int)Animations.Hurt)
                 {
                     switch (Math.Sign(xspeed))
                     {
@@ -287,9 +287,9 @@ namespace WindowsZoneLite
                     else
                     {
                         jumping = false;
-                        // Roll (4) and Pickup (6) leftover from the air switch to standing on
+                        // Roll and Pickup leftover from the air switch to standing on
                         // landing unless still rolling.
-                        if ((animnum == 4 | animnum == 6) && !rolling)
+                        if ((animnum == (int)Animations.Roll | animnum == (int)Animations.Pickup) && !rolling)
                         {
 
                             ChangeAnimation(Animations.Stand);
@@ -301,7 +301,7 @@ namespace WindowsZoneLite
                                 ChangeAnimation(Animations.Push);
                             }
                         }
-                        else if (animnum == 10)
+                        else if (animnum == (int)Animations.Push)
                         {
                             ChangeAnimation(Animations.Stand);
                         }
@@ -322,9 +322,9 @@ namespace WindowsZoneLite
                 xspeed = Left - lastpos.Left;
                 yspeed = Top - lastpos.Top;
             }
-            // Only the idle and movement animations (0 to 3, 13, 14) are replaced here, so states
-            // like duck or brake are left alone.
-            if (ground && (animnum <= 3 | animnum == 13 | animnum == 14))
+            // Only the idle and movement animations (Stand to Run, Balance1, Balance2) are replaced
+            // here, so states like duck or brake are left alone.
+            if (ground && (animnum <= (int)Animations.Run | animnum == (int)Animations.Balance1 | animnum == (int)Animations.Balance2))
             {
                 if (xspeed == 0)
                 {
@@ -428,7 +428,7 @@ namespace WindowsZoneLite
                     {
                         ChangeAnimation(Animations.Lookup);
                     }
-                    else if (animnum == 7)
+                    else if (animnum == (int)Animations.Lookup)
                     {
                         ChangeAnimation(Animations.Stand);
                     }
@@ -451,7 +451,7 @@ namespace WindowsZoneLite
                     }
                     else
                     {
-                        if (animnum == 8)
+                        if (animnum == (int)Animations.Duck)
                         {
                             ChangeAnimation(Animations.Stand);
                             return;
@@ -473,7 +473,7 @@ namespace WindowsZoneLite
                             // and the sound plays only when braking starts.
                             if (xspeed <= -9 && ground)
                             {
-                                if (animnum != 5)
+                                if (animnum != (int)Animations.Brake)
                                 {
                                     GameData.PlaySound("brake.wav");
                                 }
@@ -496,7 +496,7 @@ namespace WindowsZoneLite
                         {
                             if (xspeed >= 9 && ground)
                             {
-                                if (animnum != 5)
+                                if (animnum != (int)Animations.Brake)
                                 {
                                     GameData.PlaySound("brake.wav");
                                 }
@@ -545,7 +545,7 @@ namespace WindowsZoneLite
         /// </summary>
         private void Air()
         {
-            if (!dying && !(animnum == 12))
+            if (!dying && !(animnum == (int)Animations.Hurt))
             {
                 if (mycontroller.ButtonsHeld.Right)
                 {
